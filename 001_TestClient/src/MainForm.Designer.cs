@@ -59,6 +59,7 @@ namespace TestClient
             this.btnTryAuth = new System.Windows.Forms.Button();
             this.btnInit = new System.Windows.Forms.Button();
             this.btnResetParam = new System.Windows.Forms.Button();
+            this.btnFakeQR = new System.Windows.Forms.Button();
             this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
             this.label1 = new System.Windows.Forms.Label();
             this.label2 = new System.Windows.Forms.Label();
@@ -215,6 +216,7 @@ namespace TestClient
             this.groupBox2.Controls.Add(this.btnTryAuth);
             this.groupBox2.Controls.Add(this.btnInit);
             this.groupBox2.Controls.Add(this.btnResetParam);
+            this.groupBox2.Controls.Add(this.btnFakeQR);
             this.groupBox2.Location = new System.Drawing.Point(13, 88);
             this.groupBox2.Name = "groupBox2";
             this.groupBox2.Size = new System.Drawing.Size(1190, 100);
@@ -395,6 +397,16 @@ namespace TestClient
             this.btnResetParam.UseVisualStyleBackColor = true;
             this.btnResetParam.Click += new System.EventHandler(this.btnResetParam_Click);
             // 
+            // btnFakeQR
+            // 
+            this.btnFakeQR.Location = new System.Drawing.Point(6, 59);
+            this.btnFakeQR.Name = "btnFakeQR";
+            this.btnFakeQR.Size = new System.Drawing.Size(111, 32);
+            this.btnFakeQR.TabIndex = 32;
+            this.btnFakeQR.Text = "fake QR";
+            this.btnFakeQR.UseVisualStyleBackColor = true;
+            this.btnFakeQR.Click += new System.EventHandler(this.btnFakeQR_Click);
+            // 
             // tableLayoutPanel1
             // 
             this.tableLayoutPanel1.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
@@ -562,5 +574,6 @@ namespace TestClient
         private System.Windows.Forms.CheckBox chkGetImg;
         private System.Windows.Forms.Label lblUrl;
         private System.Windows.Forms.Label lblMachineId;
+        private System.Windows.Forms.Button btnFakeQR;
     }
 }

@@ -883,6 +883,7 @@ namespace TestCliNuget
         private System.Windows.Forms.Button btnInit;
         private System.Windows.Forms.GroupBox groupBox2;
         private System.Windows.Forms.Button btnResetParam;
+        private System.Windows.Forms.Button btnFakeQR;
 
         protected override void Dispose(bool disposing)
         {
@@ -935,6 +936,7 @@ namespace TestCliNuget
             this.btnInit = new System.Windows.Forms.Button();
             this.groupBox2 = new System.Windows.Forms.GroupBox();
             this.btnResetParam = new System.Windows.Forms.Button();
+            this.btnFakeQR = new System.Windows.Forms.Button();
             ((System.ComponentModel.ISupportInitialize)(this.pictBox)).BeginInit();
             this.tableLayoutPanel1.SuspendLayout();
             this.statusStrip1.SuspendLayout();
@@ -1382,6 +1384,7 @@ namespace TestCliNuget
             this.groupBox2.Controls.Add(this.btnTryAuth);
             this.groupBox2.Controls.Add(this.btnInit);
             this.groupBox2.Controls.Add(this.btnResetParam);
+            this.groupBox2.Controls.Add(this.btnFakeQR);
             this.groupBox2.Location = new System.Drawing.Point(10, 67);
             this.groupBox2.Margin = new System.Windows.Forms.Padding(2);
             this.groupBox2.Name = "groupBox2";
@@ -1401,6 +1404,17 @@ namespace TestCliNuget
             this.btnResetParam.Text = "Reset Param";
             this.btnResetParam.UseVisualStyleBackColor = true;
             this.btnResetParam.Click += new System.EventHandler(this.btnResetParam_Click);
+            // 
+            // btnFakeQR
+            // 
+            this.btnFakeQR.Location = new System.Drawing.Point(4, 48);
+            this.btnFakeQR.Margin = new System.Windows.Forms.Padding(2);
+            this.btnFakeQR.Name = "btnFakeQR";
+            this.btnFakeQR.Size = new System.Drawing.Size(83, 26);
+            this.btnFakeQR.TabIndex = 32;
+            this.btnFakeQR.Text = "fake QR";
+            this.btnFakeQR.UseVisualStyleBackColor = true;
+            this.btnFakeQR.Click += new System.EventHandler(this.btnFakeQR_Click);
             // 
             // TestCliNuget
             // 

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using NUnit.Framework;
@@ -119,6 +121,25 @@ namespace TestClients.Tests
             shown[label].Clear();
         }
 
+        /// <summary>Clicks a label, closing the message box that the click opens; gives that box's caption.</summary>
+        protected string ClickLabel(string name)
+        {
+            string caption = null;
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (var box in Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f != Form).ToList())
+                {
+                    caption = box.Text;
+                    box.Close();
+                }
+            };
+            timer.Start();
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Get<Label>(name), new object[] { EventArgs.Empty });
+            timer.Dispose();
+            return caption;
+        }
+
         /// <summary>Reset Param, then Init with the test's config, waiting for the status that follows.</summary>
         protected void Init()
         {
@@ -131,6 +152,29 @@ namespace TestClients.Tests
             Shows("lblReqStatus", "message: Machine M-T of organization ORG-T");
             Until(() => Get<Button>("btnGetOrgCode").Enabled, "enabled the SDK buttons");
             Settle();
+        }
+
+        /// <summary>Starts tryAuthorize and gives the user code that it shows.</summary>
+        protected string StartActivation()
+        {
+            Click("btnTryAuth");
+            Until(() => Regex.IsMatch(Text("lblUserCode"), "^[A-Z0-9]{5}-[A-Z0-9]{4}$"), "showed a user code");
+            return Text("lblUserCode");
+        }
+
+        /// <summary>Approves the user code as the portal would, and waits for the authorisation to show.</summary>
+        protected void Approve(string userCode)
+        {
+            File.WriteAllText(Path.Combine(Cloud, "approved", userCode), "");
+            Shows("lblRetData", "AUTH DONE!");
+            Until(() => Text("lblReqStatus").Contains("isAuth: True"), "showed the authorisation");
+            Settle();
+        }
+
+        protected void Authorise()
+        {
+            Init();
+            Approve(StartActivation());
         }
     }
 }
