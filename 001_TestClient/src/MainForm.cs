@@ -370,6 +370,7 @@ namespace TestClient
                 // assegno risultato della STAMPA
                 bool getPict = chkGetImg.Checked;
                 var r1 = MCC.getUserListAsync(getPict);
+                reqStatus = r1.Result;
                 var payload = r1.Result.Payload as UserPayload;
                 var users = payload.UserList;
 
@@ -392,7 +393,7 @@ namespace TestClient
                         if (users[0].UserImage == null)
                         {
                             // caricamento da immagine vuota
-                            users[0].UserImage = Image.FromFile(@"resources\userImg.png");
+                            users[0].UserImage = Image.FromFile(@"resources/userImg.png");
                         }
                         // The placeholder is stored on the user object, so later reads of this
                         // list see it instead of null.
@@ -435,7 +436,7 @@ namespace TestClient
                         if (users[0].UserImage == null)
                         {
                             // caricamento da immagine vuota
-                            users[0].UserImage = Image.FromFile(@"resources\userImg.png");
+                            users[0].UserImage = Image.FromFile(@"resources/userImg.png");
                         }
                         pictBox.Image = users[0].UserImage;
                     }
@@ -492,7 +493,7 @@ namespace TestClient
                     if (users[0].UserImage == null)
                     {
                         // caricamento da immagine vuota
-                        users[0].UserImage = Image.FromFile(@"resources\userImg.png");
+                        users[0].UserImage = Image.FromFile(@"resources/userImg.png");
                     }
                     currImage = users[0].UserImage;
 

@@ -355,6 +355,7 @@ namespace TestCliNuget
             await Task.Run(() =>
             {
                 Task<Result> listTask = MCC.getUserListAsync(chkGetImg.Checked);
+                reqStatus = listTask.Result;
                 // The payload is cast to UserPayload, and only the first user is displayed.
                 List<UserData> usrList = ((UserPayload)listTask.Result.Payload).UserList;
                 synchronizationContext.Post(new SendOrPostCallback(o =>
@@ -378,12 +379,11 @@ namespace TestCliNuget
                         {
                             // Relative path, resolved against the working directory; FromFile
                             // keeps the file open for as long as the image lives.
-                            usrList[0].UserImage = Image.FromFile("resources\\userImg.png");
+                            usrList[0].UserImage = Image.FromFile("resources/userImg.png");
                         }
                         pictBox.Image = usrList[0].UserImage;
-
-                        lblConsole.Text = sb.ToString();
                     }
+                    lblConsole.Text = sb.ToString();
                     refreshRequestStatus();
                 }), "");
             });
@@ -415,7 +415,7 @@ namespace TestCliNuget
                         sb.AppendLine(String.Format("Status: {0}", usrList[0].LoginStatus.ToString()));
                         if (usrList[0].UserImage == null)
                         {
-                            usrList[0].UserImage = Image.FromFile("resources\\userImg.png");
+                            usrList[0].UserImage = Image.FromFile("resources/userImg.png");
                         }
                         pictBox.Image = usrList[0].UserImage;
                     }
@@ -460,7 +460,7 @@ namespace TestCliNuget
                     sb.AppendLine(String.Format("Status: {0}", usrList[0].LoginStatus.ToString()));
                     if (usrList[0].UserImage == null)
                     {
-                        usrList[0].UserImage = Image.FromFile("resources\\userImg.png");
+                        usrList[0].UserImage = Image.FromFile("resources/userImg.png");
                     }
                     currImage = usrList[0].UserImage;
                 }

@@ -10,21 +10,6 @@ namespace TestClients.Tests
     [TestFixture(typeof(TestCliNuget.TestCliNuget))]
     public class ActivationTests<TForm> : FormDriver<TForm> where TForm : Form, new()
     {
-        private Image Picture => Get<PictureBox>("pictBox").Image;
-
-        private static bool SamePixels(Image a, Image b)
-        {
-            var x = (Bitmap)a;
-            var y = (Bitmap)b;
-            if (x.Size != y.Size)
-                return false;
-            for (int i = 0; i < x.Width; i++)
-                for (int j = 0; j < x.Height; j++)
-                    if (x.GetPixel(i, j).ToArgb() != y.GetPixel(i, j).ToArgb())
-                        return false;
-            return true;
-        }
-
         /// <summary>A QR code drawn at 5 pixels a module: its quiet zone, then the rings of its top-left finder.</summary>
         private static bool LooksLikeQr(Image image)
         {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -74,6 +75,21 @@ namespace TestClients.Tests
             return Get<Control>(name).Text;
         }
 
+        protected Image Picture => Get<PictureBox>("pictBox").Image;
+
+        protected static bool SamePixels(Image a, Image b)
+        {
+            var x = (Bitmap)a;
+            var y = (Bitmap)b;
+            if (x.Size != y.Size)
+                return false;
+            for (int i = 0; i < x.Width; i++)
+                for (int j = 0; j < x.Height; j++)
+                    if (x.GetPixel(i, j).ToArgb() != y.GetPixel(i, j).ToArgb())
+                        return false;
+            return true;
+        }
+
         protected void Type(string name, string text)
         {
             Get<TextBox>(name).Text = text;
@@ -110,10 +126,11 @@ namespace TestClients.Tests
             }
         }
 
-        /// <summary>Waits until the label shows the text, now or at any time since the form opened.</summary>
-        protected void Shows(string label, string part)
+        /// <summary>Waits until the label shows the text, now or at any time since the form opened; gives the whole text.</summary>
+        protected string Shows(string label, string part)
         {
             Until(() => shown[label].Any(t => t.Contains(part)), $"{label} showed '{part}'");
+            return shown[label].First(t => t.Contains(part));
         }
 
         protected void Forget(string label)
