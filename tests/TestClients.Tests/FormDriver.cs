@@ -43,7 +43,6 @@ namespace TestClients.Tests
                 + "cloud_dir: cloud\ncache_file: cache.yaml\npoll_seconds: 1\n");
             if (SynchronizationContext.Current == null)
                 SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-            shown.Clear();
             Form = new TForm();
             foreach (var label in All(Form).OfType<Label>())
             {
