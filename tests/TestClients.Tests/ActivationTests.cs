@@ -40,9 +40,7 @@ namespace TestClients.Tests
         {
             Init();
             Image tile = Picture;
-            Click("btnTryEnroll");
-            Shows("lblReqStatus", "is not authorised: run the activation before enrolling it");
-            Settle();
+            Do("btnTryEnroll", "lblReqStatus", "is not authorised: run the activation before enrolling it");
             Assert.That(Text("lblReqStatus"), Does.Contain("isHmiEnrolled: False"));
             Assert.That(Text("lblRetData"), Does.Not.Contain("ENROLLED"));
             Assert.That(Picture, Is.SameAs(tile));
@@ -68,9 +66,7 @@ namespace TestClients.Tests
             Init();
             File.WriteAllText(Path.Combine(Cloud, "approved", code), "");
             Settle(2500);
-            Click("btnGetClientStatus");
-            Shows("lblConsole", "CLIENT INFO DATA REFRESHED");
-            Settle();
+            Do("btnGetClientStatus", "lblConsole", "CLIENT INFO DATA REFRESHED");
             Assert.That(Text("lblReqStatus"), Does.Contain("isAuth: False"));
             Assert.That(Text("lblRetData"), Does.Not.Contain("AUTH DONE"));
         }
@@ -80,9 +76,7 @@ namespace TestClients.Tests
         {
             Authorise();
             Click("btnResetParam");
-            Click("btnTryAuth");
-            Shows("lblReqStatus", "Machine M-T is already authorised");
-            Settle();
+            Do("btnTryAuth", "lblReqStatus", "Machine M-T is already authorised");
             Assert.That(Text("lblRetData"), Does.Contain("AUTH DONE!"));
             Assert.That(Get<Button>("btnTryAuth").Enabled, Is.False);
         }

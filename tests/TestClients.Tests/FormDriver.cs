@@ -137,6 +137,16 @@ namespace TestClients.Tests
             shown[label].Clear();
         }
 
+        /// <summary>Clicks the button and waits until the label shows the text; gives that text.</summary>
+        protected string Do(string button, string label, string part)
+        {
+            Forget(label);
+            Click(button);
+            string text = Shows(label, part);
+            Settle();
+            return text;
+        }
+
         /// <summary>Clicks a label, closing the message box that the click opens; gives that box's caption.</summary>
         protected string ClickLabel(string name)
         {

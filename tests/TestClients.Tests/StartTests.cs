@@ -47,9 +47,7 @@ namespace TestClients.Tests
             string missing = Path.Combine(Dir, "nowhere.yaml");
             Click("btnResetParam");
             Type("txtConfFile", missing);
-            Click("btnInit");
-            Shows("lblReqStatus", "not initialised");
-            Settle();
+            Do("btnInit", "lblReqStatus", "not initialised");
             Assert.That(Text("lblReqStatus"), Does.Contain("callSuccess: False").And.Contain(missing));
         }
 
@@ -61,9 +59,7 @@ namespace TestClients.Tests
             File.WriteAllText(Conf, conf);
             Click("btnResetParam");
             Type("txtConfFile", Conf);
-            Click("btnInit");
-            Shows("lblReqStatus", fault);
-            Settle();
+            Do("btnInit", "lblReqStatus", fault);
             Assert.That(Text("lblReqStatus"), Does.Contain("callSuccess: False").And.Contain(Conf).And.Contain(fault));
         }
 
@@ -71,14 +67,11 @@ namespace TestClients.Tests
         public void ClientStatusAndOrgCodeShowTheConfiguredState()
         {
             Init();
-            Click("btnGetClientStatus");
-            Shows("lblConsole", "CLIENT INFO DATA REFRESHED");
-            Settle();
+            Do("btnGetClientStatus", "lblConsole", "CLIENT INFO DATA REFRESHED");
             Assert.That(Text("lblReqStatus"), Does.Contain("isAuth: False").And.Contain("isHmiEnrolled: False")
                 .And.Contain("cloudConnection: True").And.Contain("localConnection: True").And.Contain("callSuccess: True")
                 .And.Contain("Machine M-T of organization ORG-T: not authorised, not enrolled"));
-            Click("btnGetOrgCode");
-            Shows("lblConsole", "ORGANIZATION CODE: ORG-T");
+            Do("btnGetOrgCode", "lblConsole", "ORGANIZATION CODE: ORG-T");
         }
 
         [Test]

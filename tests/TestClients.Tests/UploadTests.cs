@@ -14,10 +14,7 @@ namespace TestClients.Tests
         {
             Type("txtUploadFile", path);
             Forget("lblReqStatus");
-            Forget("lblConsole");
-            Click("btnUploadFile");
-            Shows("lblConsole", "Fileupload: start");
-            Settle();
+            Do("btnUploadFile", "lblConsole", "Fileupload: start");
             return Text("lblReqStatus");
         }
 

@@ -24,15 +24,6 @@ namespace TestClients.Tests
             annaPicture.Save(Path.Combine(Cloud, "anna.png"), ImageFormat.Png);
         }
 
-        private string Do(string button, string label, string part)
-        {
-            Forget(label);
-            Click(button);
-            string text = Shows(label, part);
-            Settle();
-            return text;
-        }
-
         private void Import(string user)
         {
             Type("txtUser", user);
