@@ -67,13 +67,15 @@ namespace TestClient
             btnGetUserCreatedList.Enabled = hasMCC;
             btnImportUser.Enabled = hasMCC;
             btnDeleteUserHMI.Enabled = hasMCC;
+            btnDeleteUserCloud.Enabled = hasMCC;
+            btnUploadFile.Enabled = hasMCC;
 
-            // A status overrides the hasMCC setting for these two buttons, so they can be disabled
-            // even while a client exists.
+            // A status can only narrow the hasMCC setting for these two buttons, so they can be
+            // disabled even while a client exists.
             if (reqStatus != null)
             {
-                btnTryAuth.Enabled = !reqStatus.IsAuth;
-                btnTryEnroll.Enabled = !reqStatus.IsHmiEnrolled;
+                btnTryAuth.Enabled = hasMCC && !reqStatus.IsAuth;
+                btnTryEnroll.Enabled = hasMCC && !reqStatus.IsHmiEnrolled;
             }
         }
         /// <summary>
@@ -276,8 +278,20 @@ namespace TestClient
                 MCC = new MConnectClient();
                 var r1 = MCC.InitSDKAsync(confFilePath);
 
-                // assegno risultato
-                reqStatus = r1.Result;
+                // assegno risultato. A failed init surfaces as an AggregateException: its fault is
+                // shown, and the client is dropped, so the status step is skipped and fixDisplay
+                // disables the SDK buttons.
+                string fault = null;
+                try
+                {
+                    reqStatus = r1.Result;
+                }
+                catch (Exception ex)
+                {
+                    fault = ex.GetBaseException().Message;
+                    MCC = null;
+                    reqStatus = new Result();
+                }
 
                 synchronizationContext.Post(new SendOrPostCallback(o =>
                 {
@@ -285,6 +299,8 @@ namespace TestClient
                     sb.AppendLine($"--------------------------------------------------");
                     sb.AppendLine($"InitSDKAsync");
                     sb.AppendLine($"--------------------------------------------------");
+                    if (fault != null)
+                        sb.AppendLine(fault);
                     lblConsole.Text = sb.ToString();
 
                     refreshRequestStatus();
@@ -293,6 +309,8 @@ namespace TestClient
 
             await Task.Run(() =>
             {
+                if (MCC == null)
+                    return;
                 var r1 = MCC.GetClientStatusAsync();
                 reqStatus = r1.Result;
 
@@ -452,7 +470,7 @@ namespace TestClient
         /// <summary>
         /// Success is UserAuthOk only. user1 is filled only when exactly one user comes back;
         /// otherwise its fields print as a fresh UserData. Status and image are taken from
-        /// users[0].
+        /// users[0], which is that fresh user1 when none comes back.
         /// </summary>
         async Task doUserLogin(String user, String pwd)
         {
@@ -476,6 +494,11 @@ namespace TestClient
                     if (users.Count == 1)
                     {
                         user1 = users[0];
+                    }
+                    else if (users.Count == 0)
+                    {
+                        // No user came back: the empty user1 stands in for users[0] below.
+                        users.Add(user1);
                     }
 
                     sb = new StringBuilder();
@@ -620,9 +643,12 @@ namespace TestClient
                 lblConsole.Text = sb.ToString();
 
             }
-            catch
+            catch (Exception ex)
             {
-
+                // The process did not start: the fault is shown in place of the STARTING block.
+                sb.AppendLine($"{DateTime.Now:HH.mm.ss.fff} | FAILED OAuth process: {ex.GetBaseException().Message}");
+                lblConsole.Text = sb.ToString();
+                return;
             }
 
             // Appended to sb, so after a cancellation the console shows the cancel block followed
@@ -683,9 +709,12 @@ namespace TestClient
                 lblConsole.Text = sb.ToString();
 
             }
-            catch
+            catch (Exception ex)
             {
-
+                // The process did not start: the fault is shown in place of the STARTING block.
+                sb.AppendLine($"{DateTime.Now:HH.mm.ss.fff} | FAILED ENROLL process: {ex.GetBaseException().Message}");
+                lblConsole.Text = sb.ToString();
+                return;
             }
 
             sb.AppendLine($"--------------------------------------------------");
@@ -865,8 +894,10 @@ namespace TestClient
 
                 refreshRequestStatus();
 
-                // aggiorno immagine corrente
-                updateAuthData(value.Payload as ActivationPayload);
+                // aggiorno immagine corrente, from an activation report only: an upload report
+                // carries a FilePayload
+                if (value.Payload is ActivationPayload authData)
+                    updateAuthData(authData);
             });
 
             await Task.Run(() =>
