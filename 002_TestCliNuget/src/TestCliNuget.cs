@@ -76,14 +76,16 @@ namespace TestCliNuget
             btnGetUserCreatedList.Enabled = mccOk;
             btnImportUser.Enabled = mccOk;
             btnDeleteUserHMI.Enabled = mccOk;
+            btnDeleteUserCloud.Enabled = mccOk;
+            btnUploadFile.Enabled = mccOk;
 
             // Runs after the MCC pass, so once any status exists, authorize and enroll stay
             // enabled only while that step is not yet done. After Reset Param a fresh Result with
-            // default flags enables both.
+            // default flags enables both while a client exists.
             if (reqStatus != null)
             {
-                btnTryAuth.Enabled = !reqStatus.IsAuth;
-                btnTryEnroll.Enabled = !reqStatus.IsHmiEnrolled;
+                btnTryAuth.Enabled = mccOk && !reqStatus.IsAuth;
+                btnTryEnroll.Enabled = mccOk && !reqStatus.IsHmiEnrolled;
             }
         }
         /// <summary>
@@ -281,20 +283,35 @@ namespace TestCliNuget
                 MCC = new MConnectClient();
                 Task<Result> initTask = MCC.InitSDKAsync(confFilePath, CancellationToken.None, null);
                 // Blocking here is acceptable only because this runs on a pool thread; a failed
-                // init surfaces as an AggregateException.
-                reqStatus = initTask.Result;
+                // init surfaces as an AggregateException. Its fault is shown, and the client is
+                // dropped, so the status step is skipped and fixDisplay disables the SDK buttons.
+                string fault = null;
+                try
+                {
+                    reqStatus = initTask.Result;
+                }
+                catch (Exception ex)
+                {
+                    fault = ex.GetBaseException().Message;
+                    MCC = null;
+                    reqStatus = new Result();
+                }
                 synchronizationContext.Post(new SendOrPostCallback(o =>
                 {
                     StringBuilder sb = new StringBuilder();
                     sb.AppendLine("--------------------------------------------------");
                     sb.AppendLine("InitSDKAsync");
                     sb.AppendLine("--------------------------------------------------");
+                    if (fault != null)
+                        sb.AppendLine(fault);
                     lblConsole.Text = sb.ToString();
                     refreshRequestStatus();
                 }), "");
             });
             await Task.Run(() =>
             {
+                if (MCC == null)
+                    return;
                 Task<Result> statusTask = MCC.GetClientStatusAsync();
                 reqStatus = statusTask.Result;
                 synchronizationContext.Post(new SendOrPostCallback(o =>
@@ -444,6 +461,11 @@ namespace TestCliNuget
                     {
                         currUser = usrList[0];
                     }
+                    else if (usrList.Count == 0)
+                    {
+                        // No user came back: the empty currUser stands in for usrList[0] below.
+                        usrList.Add(currUser);
+                    }
                     // Both branches assign sb, so the posted lambda captures a definitely assigned
                     // value.
                     sb = new StringBuilder();
@@ -560,8 +582,12 @@ namespace TestCliNuget
                 lblConsole.Text = sb.ToString();
 
             }
-            catch
+            catch (Exception ex)
             {
+                // The process did not start: the fault is shown in place of the STARTING block.
+                sb.AppendLine(String.Format("{0:HH.mm.ss.fff} | FAILED OAuth process: {1}", DateTime.Now, ex.GetBaseException().Message));
+                lblConsole.Text = sb.ToString();
+                return;
             }
 
             // Runs whether or not the try was cancelled; after a cancel the log shows the cancel
@@ -611,8 +637,12 @@ namespace TestCliNuget
                 lblConsole.Text = sb.ToString();
 
             }
-            catch
+            catch (Exception ex)
             {
+                // The process did not start: the fault is shown in place of the STARTING block.
+                sb.AppendLine(String.Format("{0:HH.mm.ss.fff} | FAILED ENROLL process: {1}", DateTime.Now, ex.GetBaseException().Message));
+                lblConsole.Text = sb.ToString();
+                return;
             }
 
             sb.AppendLine("--------------------------------------------------");
@@ -779,11 +809,14 @@ namespace TestCliNuget
                 _cts = new System.Threading.CancellationTokenSource();
             }
             CancellationToken token = _cts.Token;
+            // Only an activation report carries the data for updateAuthData; an upload report
+            // carries a FilePayload.
             Progress<Result> progressHandler = new Progress<Result>(new Action<Result>((MConnectSDK.Result value) =>
             {
                 reqStatus = value;
                 refreshRequestStatus();
-                updateAuthData((ActivationPayload)value.Payload);
+                if (value.Payload is ActivationPayload authData)
+                    updateAuthData(authData);
             }));
             IProgress<Result> progress = progressHandler;
             await Task.Run(() =>

@@ -10,7 +10,8 @@ namespace TestClients.Tests
     public class StartTests<TForm> : FormDriver<TForm> where TForm : Form, new()
     {
         private static readonly string[] SdkButtons = { "btnFlush", "btnTryAuth", "btnTryEnroll", "btnGetClientStatus",
-            "btnGetOrgCode", "btnGetUserList", "btnTryUserLogin", "btnGetUserCreatedList", "btnImportUser", "btnDeleteUserHMI" };
+            "btnGetOrgCode", "btnGetUserList", "btnTryUserLogin", "btnGetUserCreatedList", "btnImportUser", "btnDeleteUserHMI",
+            "btnDeleteUserCloud", "btnUploadFile" };
 
         [Test]
         public void OpensWithInitDisabledAndTheClockTicking()
