@@ -432,6 +432,7 @@ namespace TestClient
                 // assegno risultato della STAMPA
                 var r1 = MCC.getUserImportedListAsync();
                 r1.Wait();
+                reqStatus = r1.Result;
                 var payload = r1.Result.Payload as UserPayload;
                 var users = payload.UserList;
 
@@ -481,6 +482,7 @@ namespace TestClient
 
                 var r1 = MCC.TryUserLogin(user,pwd);
                 r1.Wait();
+                reqStatus = r1.Result;
                 // assegno risultato della STAMPA
 
                 Image currImage = pictBox.Image;

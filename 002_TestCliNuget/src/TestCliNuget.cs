@@ -412,6 +412,7 @@ namespace TestCliNuget
             {
                 Task<Result> listTask = MCC.getUserImportedListAsync();
                 listTask.Wait();
+                reqStatus = listTask.Result;
                 List<UserData> usrList = ((UserPayload)listTask.Result.Payload).UserList;
                 synchronizationContext.Post(new SendOrPostCallback(o =>
                 {
@@ -450,6 +451,7 @@ namespace TestCliNuget
                 UserData currUser = new UserData();
                 Task<Result> listTask = MCC.TryUserLogin(user, pwd);
                 listTask.Wait();
+                reqStatus = listTask.Result;
                 // Starts with the current picture, so a failed login leaves the picture unchanged.
                 Image currImage = pictBox.Image;
                 // NoErr is the only reason treated as a successful login.

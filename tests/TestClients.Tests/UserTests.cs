@@ -63,6 +63,7 @@ namespace TestClients.Tests
             Import("bob");
             string shown = Do("btnGetUserCreatedList", "lblConsole", "USERS CREATED FOUND: 1");
             Assert.That(shown, Does.Contain("user_id: u2").And.Contain("UserName: bob"));
+            Assert.That(Text("lblReqStatus"), Does.Contain("message: 1 users imported on the HMI"));
         }
 
         [Test]
@@ -77,6 +78,7 @@ namespace TestClients.Tests
             Type("txtPwd", "wrong");
             shown = Do("btnTryUserLogin", "lblConsole", "USER AUTH KO");
             Assert.That(shown, Does.Contain("ERROR: WrongPassword").And.Contain("Wrong password for user bob"));
+            Assert.That(Text("lblReqStatus"), Does.Contain("callSuccess: False").And.Contain("message: Wrong password for user bob"));
 
             Type("txtUser", "anna");
             Type("txtPwd", "pw1");
