@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using QRCoder;
 using MConnectSDK;
 using NLog;
-using System.Drawing.Drawing2D;
 
 namespace TestClient
 {
@@ -31,7 +30,7 @@ namespace TestClient
         protected Result reqStatus;
 
         // PRIVATE 
-        private DateTime previousTime = System.DateTime.Now;
+        private DateTime previousTime = DateTime.Now;
 
         public MainForm()
         {
@@ -88,7 +87,7 @@ namespace TestClient
             {
                 while (true)
                 {
-                    System.Threading.Thread.Sleep(50);
+                    Thread.Sleep(50);
                     UpdateUI();
                 }
             });
@@ -96,7 +95,7 @@ namespace TestClient
 
         public void UpdateUI()
         {
-            var timeNow = System.DateTime.Now;
+            var timeNow = DateTime.Now;
             if ((timeNow - previousTime).Milliseconds > 250)
             {
                 try
@@ -636,7 +635,7 @@ namespace TestClient
                 }); // fine task
 
             }
-            catch (OperationCanceledException ex)
+            catch (OperationCanceledException)
             {
                 sb = new StringBuilder();
                 sb.AppendLine($"--------------------------------------------------");
@@ -702,7 +701,7 @@ namespace TestClient
                 }); // fine task
 
             }
-            catch (OperationCanceledException ex)
+            catch (OperationCanceledException)
             {
                 sb = new StringBuilder();
                 sb.AppendLine($"--------------------------------------------------");
@@ -723,7 +722,7 @@ namespace TestClient
             sb.AppendLine($"{DateTime.Now:HH.mm.ss.fff} | STARTING ENROLL process");
             sb.AppendLine($"--------------------------------------------------");
             lblConsole.Text = sb.ToString();
-        }    // fine btnEnroll_Click
+        }    // fine btnTryEnroll_Click
 
         private async void btnGetOrgCode_Click(object sender, EventArgs e)
         {
