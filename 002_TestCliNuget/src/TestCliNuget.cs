@@ -217,10 +217,10 @@ namespace TestCliNuget
             // controllo dei risultati
             if (authData.HasAuth || reqStatus.IsAuth)
             {
-                Color brushColor = System.Drawing.Color.Orange;
+                Color brushColor = Color.Orange;
                 if (authData.IsEnrolled || reqStatus.IsHmiEnrolled)
                 {
-                    brushColor = System.Drawing.Color.Green;
+                    brushColor = Color.Green;
                 }
                 Bitmap bmp = new Bitmap(200, 200, PixelFormat.Format24bppRgb);
                 using (Graphics gfx = Graphics.FromImage(bmp))
@@ -449,15 +449,15 @@ namespace TestCliNuget
             await Task.Run(() =>
             {
                 UserData currUser = new UserData();
-                Task<Result> listTask = MCC.TryUserLogin(user, pwd);
-                listTask.Wait();
-                reqStatus = listTask.Result;
+                Task<Result> loginTask = MCC.TryUserLogin(user, pwd);
+                loginTask.Wait();
+                reqStatus = loginTask.Result;
                 // Starts with the current picture, so a failed login leaves the picture unchanged.
                 Image currImage = pictBox.Image;
                 // NoErr is the only reason treated as a successful login.
-                if (listTask.Result.Error.Reason == UserReason.NoErr)
+                if (loginTask.Result.Error.Reason == UserReason.NoErr)
                 {
-                    List<UserData> usrList = ((UserPayload)listTask.Result.Payload).UserList;
+                    List<UserData> usrList = ((UserPayload)loginTask.Result.Payload).UserList;
                     // currUser stays an empty UserData unless exactly one user comes back.
                     if (usrList.Count == 1)
                     {
@@ -495,8 +495,8 @@ namespace TestCliNuget
                     sb.AppendLine("USER AUTH KO");
                     sb.AppendLine("--------------------------------------------------");
                     sb.AppendLine("");
-                    sb.AppendLine(String.Format("ERROR: {0}", listTask.Result.Error.Reason));
-                    sb.AppendLine("Message: " + listTask.Result.Error.message);
+                    sb.AppendLine(String.Format("ERROR: {0}", loginTask.Result.Error.Reason));
+                    sb.AppendLine("Message: " + loginTask.Result.Error.message);
                     sb.AppendLine("User/Pwd NOT found");
                 }
                 synchronizationContext.Post(new SendOrPostCallback(o =>
@@ -525,7 +525,7 @@ namespace TestCliNuget
         {
             // Cancels the token used by any running authorize, enroll or upload. Those handlers
             // replace a cancelled source before taking a new token.
-            if (_cts != null) { _cts.Cancel(); };
+            if (_cts != null) { _cts.Cancel(); }
             await Task.Run(() =>
             {
                 // doInitAsync is started but not awaited, so START INIT is written right away. The
@@ -548,25 +548,24 @@ namespace TestCliNuget
             // run a token that is not already cancelled.
             if (_cts.IsCancellationRequested)
             {
-                _cts = new System.Threading.CancellationTokenSource();
+                _cts = new CancellationTokenSource();
             }
             CancellationToken token = _cts.Token;
             // Created on the UI thread, so Progress posts each report back to it. The handler
             // casts every payload to ActivationPayload.
-            Progress<Result> progressHandler = new Progress<Result>(new Action<Result>((MConnectSDK.Result value) =>
+            IProgress<Result> progress = new Progress<Result>(value =>
             {
                 reqStatus = value;
                 refreshRequestStatus();
                 updateAuthData((ActivationPayload)value.Payload);
-            }));
-            IProgress<Result> progress = progressHandler;
+            });
             try
             {
                 await Task.Run(() =>
                 {
                     // The activation task is not awaited here: it keeps reporting through progress
                     // while the client status is read right away.
-                    Task<Result> mTask = MCC.TryActivationAsync(token, progress);
+                    Task<Result> activationTask = MCC.TryActivationAsync(token, progress);
                     Task<Result> statusTask = MCC.GetClientStatusAsync();
                     reqStatus = statusTask.Result;
                     synchronizationContext.Post(new SendOrPostCallback(o =>
@@ -605,23 +604,22 @@ namespace TestCliNuget
             // Replaces a cancelled source for the same reason as in btnTryAuth_Click.
             if (_cts.IsCancellationRequested)
             {
-                _cts = new System.Threading.CancellationTokenSource();
+                _cts = new CancellationTokenSource();
             }
             CancellationToken token = _cts.Token;
-            Progress<Result> progressHandler = new Progress<Result>(new Action<Result>((MConnectSDK.Result value) =>
+            IProgress<Result> progress = new Progress<Result>(value =>
             {
                 reqStatus = value;
                 refreshRequestStatus();
                 updateAuthData((ActivationPayload)value.Payload);
-            }));
-            IProgress<Result> progress = progressHandler;
+            });
             try
             {
                 await Task.Run(() =>
                 {
                     // As with authorize, the enroll task reports only through progress and is not
                     // awaited.
-                    Task<Result> mTask = MCC.EnrollMachineAsync(token, progress);
+                    Task<Result> enrollTask = MCC.EnrollMachineAsync(token, progress);
                     Task<Result> statusTask = MCC.GetClientStatusAsync();
                     reqStatus = statusTask.Result;
                     synchronizationContext.Post(new SendOrPostCallback(o =>
@@ -808,19 +806,18 @@ namespace TestCliNuget
             // Replaces a cancelled source, as in the authorize and enroll handlers.
             if (_cts.IsCancellationRequested)
             {
-                _cts = new System.Threading.CancellationTokenSource();
+                _cts = new CancellationTokenSource();
             }
             CancellationToken token = _cts.Token;
             // Only an activation report carries the data for updateAuthData; an upload report
             // carries a FilePayload.
-            Progress<Result> progressHandler = new Progress<Result>(new Action<Result>((MConnectSDK.Result value) =>
+            IProgress<Result> progress = new Progress<Result>(value =>
             {
                 reqStatus = value;
                 refreshRequestStatus();
                 if (value.Payload is ActivationPayload authData)
                     updateAuthData(authData);
-            }));
-            IProgress<Result> progress = progressHandler;
+            });
             await Task.Run(() =>
             {
                 Task<Result> sendTask = MCC.TryUpLoadFile(token, progress, txtUploadFile.Text.Trim(), "");
